@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class TJTDAnalytics : MonoBehaviour
+{
+    public string appKey;
+
+    void Start()
+    {
+        //初始化TD
+        TalkingDataGA.OnStart(appKey, TJGA.ChannelId);
+        TDGAAccount.SetAccount(SystemInfo.deviceUniqueIdentifier);
+    }
+}
