@@ -48,7 +48,7 @@ public class ArchiveFlag : MonoBehaviour {
             CG.alpha = 1;
             StartCoroutine(DoAnimation());
         });
-        TJAD.RewardAD(callInfo,"game_skip");
+        TJSDK.ShowIncentivized(callInfo,"game_skip");
         TJNormetiaAnalysis.Log("T0Q", "save_video");
     }
 

@@ -22,7 +22,7 @@ public class GDPRDialog : MonoBehaviour {
     /// <summary>
     /// Stored as "True"/"False" text; an absent key reads as false.
     /// </summary>
-    static bool DontShowAgain
+    public static bool DontShowAgain
     {
         get { return bool.Parse(PlayerPrefs.GetString(DontShowAgainStr, bool.FalseString)); }
         set { PlayerPrefs.SetString(DontShowAgainStr, value.ToString()); }

@@ -45,8 +45,8 @@ public class GameControl2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 	private void OnDestroy()
 	{
 		BannerAbt.Close();
-		TJGA.Event ("PTMS_JS");
-		TJGA.PageEnd ("PTMS");
+		TJSDK.GAEvent ("PTMS_JS");
+		TJSDK.GAPageEnd ("PTMS");
 		TJNormetiaAnalysis.Log("T09", "S:ball_"+(ballThemeIndex+1)+"`T:0`G:"+passRow+"`D:"+time.ToString("0")+"`P:-1");
 	}
 	private void Awake()
@@ -54,8 +54,8 @@ public class GameControl2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 		Instance = this;
 		var banner = NormetiaAbtConfig<BannerAbt>.Get("game_main"); 
 		banner.CheckAndShow();
-		TJGA.Event ("PTMS_KS");
-		TJGA.PageBegin ("PTMS");
+		TJSDK.GAEvent ("PTMS_KS");
+		TJSDK.GAPageBegin ("PTMS");
 	}
 	void Start ()
 	{
@@ -513,7 +513,7 @@ public class GameControl2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 		else
 		{
 			tempRowItems = new RowItem [7];
-			Score = passRow;
+			score = passRow;
 			List<int> arr = new List<int> {
 				0,1,2,3,4,5,6
 			};
@@ -726,9 +726,9 @@ public class GameControl2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 					View<GameView2>.Current.HideRewardButton();
 				});
 				info.Add (CallBackManager.ADResult.没有广告,()=>{
-					TJAPP.ShowMessage("No ADS!");
+					TJSDK.ShowMessage("No ADS!");
 				});
-				TJAD.RewardAD (info, "game_skip");
+				TJSDK.ShowIncentivized (info, "game_skip");
 			}
 			break;
 		case 1:
@@ -739,9 +739,9 @@ public class GameControl2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 				View<GameView2>.Current.HideRewardButton();
 			});
 			info.Add (CallBackManager.ADResult.没有广告,()=>{
-				TJAPP.ShowMessage("No ADS!");
+				TJSDK.ShowMessage("No ADS!");
 			});
-			TJAD.RewardAD (info, "game_skip");
+			TJSDK.ShowIncentivized (info, "game_skip");
 			break;
 		default:
 			if(rewardUseCount > 0)

@@ -52,11 +52,11 @@ public class GamePauseView2 : View<GamePauseView2> {
         if (GameControl2.Instance != null)
         {
             GameData.ClearGameProgress();
-            TJGA.Event("PTMS_ZTJM_CXKS");
+            TJSDK.GAEvent("PTMS_ZTJM_CXKS");
         }
         else
         {
-            TJGA.Event("FKMS_ZTJM_CXKS");
+            TJSDK.GAEvent("FKMS_ZTJM_CXKS");
         }
 
         TJNormetiaAnalysis.Log("T0Q", "pause_again");

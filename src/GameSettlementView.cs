@@ -126,13 +126,13 @@ public class GameSettlementView : View<GameSettlementView>
         {
             MyCanvas.Main.RemoveCurrentView();
             GameControl.Instance.DoRevive();
-            TJGA.Event("FKMS_FHCG");
+            TJSDK.GAEvent("FKMS_FHCG");
         });
 
-        callBackInfo.Add(CallBackManager.ADResult.没有广告, () => { TJAPP.ShowMessage("No ADS!"); });
+        callBackInfo.Add(CallBackManager.ADResult.没有广告, () => { TJSDK.ShowMessage("No ADS!"); });
 
-        TJAD.RewardAD(callBackInfo, "game_continue");
-        TJGA.Event("FKMS_FHDJ");
+        TJSDK.ShowIncentivized(callBackInfo, "game_continue");
+        TJSDK.GAEvent("FKMS_FHDJ");
     }
 
     public void MainMenu()
@@ -151,7 +151,7 @@ public class GameSettlementView : View<GameSettlementView>
             MyCanvas.Main.RefreshCurrentView();
         });
 
-        TJGA.Event("FKMS_JSJM_CXKS");
+        TJSDK.GAEvent("FKMS_JSJM_CXKS");
     }
 
     public void Share()
@@ -197,11 +197,11 @@ public class GameSettlementView : View<GameSettlementView>
             {
                 GameData.Coin += 5;
                 // The non-breaking space keeps the two words on one line.
-                TJAPP.ShowMessage("Share\u00A0Success, +5 coins");
+                TJSDK.ShowMessage("Share\u00A0Success, +5 coins");
             }
             else
             {
-                TJAPP.ShowMessage("Share\u00A0Success");
+                TJSDK.ShowMessage("Share\u00A0Success");
             }
 
             if (shareSequence != null)

@@ -82,7 +82,7 @@ public class GameSettlementView2 : View<GameSettlementView2> {
         // The share button pulses forever until a successful share kills this sequence.
         shareSequence = DOTween.Sequence().Append(shareGO.transform.DOScale(Vector3.one * 1.2f, 0.6f)).Append(shareGO.transform.DOScale(Vector3.one, 0.6f)).SetLoops(-1);
 
-        TJGame.ReportScore(GameData.MaxScore);
+        TJSDK.ReportScore(GameData.MaxScore);
 
         // If the continue is already used when the screen opens, the game-over ad shows at once.
         // Otherwise it shows when the countdown in FixedUpdate runs out.
@@ -262,7 +262,7 @@ public class GameSettlementView2 : View<GameSettlementView2> {
         });
         // Progress is cleared now, before the deferred fade callback rebuilds the current view.
         GameData.ClearGameProgress();
-        TJGA.Event("PTMS_JSJM_CXKS");
+        TJSDK.GAEvent("PTMS_JSJM_CXKS");
         NormetiaAbtConfig<InsertAbt>.Get("game_restart").CheckAndShow();
         TJNormetiaAnalysis.Log("T0Q", "replay_icon");
     }
@@ -310,11 +310,11 @@ public class GameSettlementView2 : View<GameSettlementView2> {
             if (GameData.CheakShareRewardState())
             {
                 GameData.Coin += 5;
-                TJAPP.ShowMessage("Share\u00A0Success, +5 coins");
+                TJSDK.ShowMessage("Share\u00A0Success, +5 coins");
             }
             else
             {
-                TJAPP.ShowMessage("Share\u00A0Success");
+                TJSDK.ShowMessage("Share\u00A0Success");
             }
             if (null != shareSequence)
             {
@@ -358,13 +358,13 @@ public class GameSettlementView2 : View<GameSettlementView2> {
         {
             Debug.Log("没有广告");
         });
-        TJAD.RewardAD(cbi, "game_coin");
+        TJSDK.ShowIncentivized(cbi, "game_coin");
         TJNormetiaAnalysis.Log("T0Q", "settlement_adcoins");
     }
     public void GameCenter()
     {
-        TJGame.ShowLeaderboard();
-        TJGA.Event("JSJM_PHB");
+        TJSDK.ShowLeaderboard();
+        TJSDK.GAEvent("JSJM_PHB");
         TJNormetiaAnalysis.Log("T0Q", "settlement_leaderboard");
     }
     public void Sound()
@@ -384,7 +384,7 @@ public class GameSettlementView2 : View<GameSettlementView2> {
         {
             MyCanvas.Main.RemoveCurrentView();
             GameControl2.Instance.DoRevive();
-            TJGA.Event("PTMS_FHCG");
+            TJSDK.GAEvent("PTMS_FHCG");
         }
         else
         {
@@ -393,7 +393,7 @@ public class GameSettlementView2 : View<GameSettlementView2> {
             {
                 MyCanvas.Main.RemoveCurrentView();
                 GameControl2.Instance.DoRevive();
-                TJGA.Event("PTMS_FHCG");
+                TJSDK.GAEvent("PTMS_FHCG");
             });
             // A skipped ad or a missing ad uses up the continue and moves the screen to its
             // post-continue layout.
@@ -406,11 +406,11 @@ public class GameSettlementView2 : View<GameSettlementView2> {
             {
                 GameControl2.Instance.revived = true;
                 Refresh();
-                TJAPP.ShowMessage("No ADS!");
+                TJSDK.ShowMessage("No ADS!");
             });
-            TJAD.RewardAD(cbi, "game_continue");
+            TJSDK.ShowIncentivized(cbi, "game_continue");
 
-            TJGA.Event("PTMS_FHDJ");
+            TJSDK.GAEvent("PTMS_FHDJ");
         }
         TJNormetiaAnalysis.Log("T0Q", "continue_icon");
     }

@@ -129,8 +129,8 @@ public class MainMenuView : View<MainMenuView> {
 
     public void GameCenter()
     {
-        TJGame.ShowLeaderboard();
-        TJGA.Event("ZJM_PHB");
+        TJSDK.ShowLeaderboard();
+        TJSDK.GAEvent("ZJM_PHB");
         TJNormetiaAnalysis.Log("T06", "home_leaderboard");
     }
     public void Share()

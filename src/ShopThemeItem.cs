@@ -175,7 +175,7 @@ public class ShopThemeItem : MonoBehaviour
             Select();
             View<ShopView>.Current.Refresh();
             SoundManager.Play(SoundManager.SoundType.color_coins);
-            TJGA.Event("GMPF");
+            TJSDK.GAEvent("GMPF");
 
             // The logged name is the enum entry after this one: buying ball5 logs I:ball_ball6.
             TJNormetiaAnalysis.Log("T0H", "T:0`E:unlock_skin`C:0`A:1`O:0`I:ball_" + ((ShopThemeType)((int)shopThemeType + 1)));

@@ -87,7 +87,7 @@ public class TJIAP : MonoBehaviour
                     TJAppsFlyer.PurchaseEvent(GetPID(pt), GetPrice(pt));
                     TJNormetiaAnalysis.LogPayment();
                 });
-                TJApplePurchase.Purchase(GetPID(pt), cbi);
+                TJAppPurchase.Purchase(GetPID(pt), cbi);
                 break;
             case RuntimePlatform.Android:
                 cbi.Add(CallBackManager.PayResult.统计, () =>
@@ -111,7 +111,7 @@ public class TJIAP : MonoBehaviour
         switch (Application.platform)
         {
             case RuntimePlatform.IPhonePlayer:
-                TJApplePurchase.Restore(cbi);
+                TJAppPurchase.Restore(cbi);
                 break;
             case RuntimePlatform.Android:
                 TJGooglePurchase.Restore(cbi);

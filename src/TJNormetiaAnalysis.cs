@@ -46,7 +46,7 @@ public class TJNormetiaAnalysis : MonoBehaviour
         switch (Application.platform)
         {
             case RuntimePlatform.IPhonePlayer:
-                TJNormetiaAnalysis_Init(productId_ios, channelId_ios, "id" + TJAPP.AppId);
+                TJNormetiaAnalysis_Init(productId_ios, channelId_ios, "id" + TJSDK.AppId);
                 break;
             case RuntimePlatform.Android:
                 AJC.CallStatic("Init", productId_android, channelId_android);

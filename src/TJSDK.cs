@@ -5,7 +5,9 @@ using System.Collections.Generic;
 
 public class TJSDK : MonoBehaviour
 {
-	public  static string AppUrl = "https://itunes.apple.com/app/idYOUR_APP_ID";
+	public  static string AppId = "YOUR_APP_ID";
+	public  static string ChannelId = "normetia";
+	public  static string AppUrl = "https://itunes.apple.com/app/id" + AppId;
 	public  static string ShareUrl = AppUrl;
 	private static string[] ShareTexts = new string[]
 	{

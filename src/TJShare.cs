@@ -20,7 +20,7 @@ public class TJShare : MonoBehaviour
     {
         yield return 1;
 
-        ShareUrl = TJAPP.AppUrl;
+        ShareUrl = TJSDK.AppUrl;
         if(shareIcon != null)
             System.IO.File.WriteAllBytes(IconPath, shareIcon.EncodeToPNG());
         if(shareImage != null)

@@ -7,7 +7,7 @@ public class TJTDAnalytics : MonoBehaviour
     void Start()
     {
         //初始化TD
-        TalkingDataGA.OnStart(appKey, TJGA.ChannelId);
+        TalkingDataGA.OnStart(appKey, TJSDK.ChannelId);
         TDGAAccount.SetAccount(SystemInfo.deviceUniqueIdentifier);
     }
 }

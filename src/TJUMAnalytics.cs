@@ -10,10 +10,10 @@ public class TJUMAnalytics : MonoBehaviour
         switch (Application.platform)
         {
             case RuntimePlatform.IPhonePlayer:
-                Umeng.Analytics.StartWithAppKeyAndChannelId(appKey_ios, TJGA.ChannelId);
+                Umeng.Analytics.StartWithAppKeyAndChannelId(appKey_ios, TJSDK.ChannelId);
                 break;
             case RuntimePlatform.Android:
-                Umeng.Analytics.StartWithAppKeyAndChannelId(appKey_android, TJGA.ChannelId);
+                Umeng.Analytics.StartWithAppKeyAndChannelId(appKey_android, TJSDK.ChannelId);
                 break;
         }
     }
