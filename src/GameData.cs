@@ -153,6 +153,7 @@ public static class GameData
         GameControlData data = JsonUtility.FromJson<GameControlData>(json);
         GameControl2 gc = GameControl2.Instance;
         gc.passRow = data.passRow;
+        gc.score = data.passRow;
         gc.shotPosition = data.shotPosition;
         gc.revived = data.reviveCount > 0;
         gc.rewardUseCount = data.adPropUseCount;
