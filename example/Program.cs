@@ -16,7 +16,7 @@ public static class Host
     {
         Application.quitting += () => quit = true;
         Player.Boot(Assembly.Load("Game"));
-        Player.Frame();
+        Player.Run(0.1f);
         string line;
         while (!quit && (line = Console.ReadLine()) != null)
         {
@@ -118,6 +118,7 @@ public static class Host
             var text = g.GetComponent<Text>();
             if (text != null && text.text.Length > 0) parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"");
             var image = g.GetComponent<Image>();
+            if (image != null && (image.overrideSprite ?? image.sprite) != null) parts.Add("image " + (image.overrideSprite ?? image.sprite).name);
             if (image != null && image.fillAmount < 1) parts.Add("fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
             var toggle = g.GetComponent<Toggle>();
             if (toggle != null) parts.Add("isOn " + toggle.isOn);
