@@ -27,11 +27,11 @@ namespace UnityEngine
         public static void Destroy(Object o) => Player.Destroy(o, false);
         public static void DestroyImmediate(Object o) => Player.Destroy(o, true);
 
-        /// <summary>A prefab is built again from its file; anything else is copied field by field.</summary>
+        /// <summary>A prefab is built again from its file.</summary>
         public static T Instantiate<T>(T original) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
-            GameObject copy = source.prefab != null ? Prefab.Build(source.prefab, false) : Prefab.Copy(source);
+            GameObject copy = Prefab.Build(source.prefab, false);
             copy.name = source.name + "(Clone)";
             Player.AwakeTree(copy);
             return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
@@ -80,7 +80,6 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>() => (T)(object)transform.Walk().Select(t => t.gameObject.GetComponent(typeof(T))).FirstOrDefault(c => c != null);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.Walk().Where(t => includeInactive || t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
 
@@ -101,7 +100,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
     }
 
@@ -123,7 +121,6 @@ namespace UnityEngine
     {
         internal bool awoken, started;
         public Coroutine StartCoroutine(IEnumerator routine) => Player.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => Player.coroutines.RemoveAll(c => c.owner == this);
     }
 
     public class Transform : Component
@@ -158,16 +155,8 @@ namespace UnityEngine
         }
         List<Transform> Siblings => parent is null ? Player.roots : parent.children;
         public void SetAsLastSibling() { Siblings.Remove(this); Siblings.Add(this); }
-        public void SetAsFirstSibling() { Siblings.Remove(this); Siblings.Insert(0, this); }
         public void SetSiblingIndex(int i) { Siblings.Remove(this); Siblings.Insert(Math.Min(i, Siblings.Count), this); }
         public int GetSiblingIndex() => Siblings.IndexOf(this);
-        public Transform Find(string path)
-        {
-            Transform t = this;
-            foreach (var part in path.Split('/'))
-                if ((t = t?.children.FirstOrDefault(c => c.name == part)) is null) return null;
-            return t;
-        }
 
         /// <summary>This transform and all below it, in drawing order.</summary>
         internal IEnumerable<Transform> Walk()
@@ -184,7 +173,4 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Method)]
     public class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
 }

@@ -186,8 +186,5 @@ namespace UnityEngine
                     f.SetValue(c, value);
                 }
         }
-
-        /// <summary>A copy of an object that came from no file: its scripts' fields copied one by one.</summary>
-        internal static GameObject Copy(GameObject source) => throw new NotSupportedException("only prefabs are copied: " + source.name);
     }
 }

@@ -6,7 +6,7 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1;
-        public bool blocksRaycasts = true, interactable = true;
+        public bool blocksRaycasts = true;
     }
 
     public class Rigidbody2D : Component
@@ -68,7 +68,6 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
     public class Text : Graphic
