@@ -1,0 +1,45 @@
+// Mode 2, from another version of the game: the ad ball and its tag, the relive view's No and the pause view.
+using UnityEngine;
+using Xunit;
+
+public class Mode2Tests : GameTest
+{
+    [Theory]
+    [InlineData(Ball.BallType.SlowZone, "SLOW")]
+    [InlineData(Ball.BallType.Missile, "MISSILE")]
+    [InlineData(Ball.BallType.Normal, null)]
+    public void AdBallShowsItsTagForItsTime(Ball.BallType type, string tag)
+    {
+        GameControl.AdBallType = type;
+        Do("click MainMenuView.Mode2", "wait 1");
+        Assert.Equal(tag != null, View<GameView>.Current.adBallImage.gameObject.activeSelf);
+        Do("click GameView.AdBallClick", "wait 1");
+        Assert.Equal(tag, Find<SkillTag>()?.nameText.text);
+        Do("wait 2.5");
+        Assert.Empty(SkillTag.SkillTags);
+    }
+
+    [Fact]
+    public void ReliveNoEndsTheRound()
+    {
+        GameControl.Score = 12;
+        Do("click MainMenuView.Mode2", "wait 1");
+        View<GameReliveView>.GetInstance();
+        Do("click GameReliveView.No");
+        Assert.IsType<GameSettlementView>(Current);
+        Assert.Equal(12, GameData.MaxScore);
+        Do("wait 5.5");
+        Assert.True(GameControl.Instance.revived);
+    }
+
+    [Fact]
+    public void PauseViewFreezesAndContinues()
+    {
+        Do("click MainMenuView.Mode2", "wait 1", "click GameView.Pause");
+        Assert.IsType<GamePauseView2>(Current);
+        Assert.Equal(0, Time.timeScale);
+        Do("click GamePauseView2.Continue");
+        Assert.IsType<GameView>(Current);
+        Assert.Equal(1, Time.timeScale);
+    }
+}
