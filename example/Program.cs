@@ -79,7 +79,7 @@ public static class Host
 
     static IEnumerable<Component> Scripts(GameObject g) => g.GetComponents<Component>().Where(c => !(c is Transform));
 
-    /// <summary>A button press: a public method of a script on a visible object, or a public value such as a toggle's isOn.</summary>
+    /// <summary>A button press: a public method of a script on a visible object, or a toggle ticked (isOn true) or not.</summary>
     static void Click(string target, string arg)
     {
         int dot = target.LastIndexOf('.');
@@ -96,8 +96,7 @@ public static class Host
                 catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
                 return;
             }
-            var f = c.GetType().GetField(member);
-            if (f != null && arg != null) { f.SetValue(c, Convert(arg, f.FieldType)); return; }
+            if (c is Toggle t && member == "isOn" && arg != null) { t.isOn = bool.Parse(arg); return; }
         }
         Console.WriteLine(name + " has no " + member + (args == 1 ? " taking one value" : ""));
     }
