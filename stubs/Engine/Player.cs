@@ -31,8 +31,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            var scripts = Live().ToList();
-            foreach (var s in scripts) StartOnce(s);
             fixedTime += Time.deltaTime;
             while (Time.timeScale > 0 && fixedTime >= Time.fixedDeltaTime)
             {
