@@ -5,12 +5,14 @@ using Xunit;
 public class Mode2Tests : GameTest
 {
     [Theory]
-    [InlineData(Ball.BallType.SlowZone, "SLOW")]
-    [InlineData(Ball.BallType.Missile, "MISSILE")]
-    [InlineData(Ball.BallType.Normal, null)]
-    public void AdBallShowsItsTagForItsTime(Ball.BallType type, string tag)
+    [InlineData(0, "SLOW")]
+    [InlineData(1, "MISSILE")]
+    [InlineData(9, null)]
+    public void AdBallShowsItsTagForItsTime(int ball, string tag)
     {
-        GameControl.AdBallType = type;
+        var menu = View<MainMenuView>.Current;
+        Do("click MainMenuView.Ad2Ball " + ball, "click ConfirmAd2BallView.Yes");
+        Assert.Same(menu, Current);
         Do("click MainMenuView.Mode2", "wait 1");
         Assert.Equal(tag != null, View<GameView>.Current.adBallImage.gameObject.activeSelf);
         Do("click GameView.AdBallClick", "wait 1");
