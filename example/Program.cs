@@ -89,7 +89,7 @@ public static class Host
         int args = arg == null ? 0 : 1;
         foreach (var c in Scripts(obj).OrderBy(c => c.GetType().Name == name ? 0 : 1))
         {
-            var m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == member && x.GetParameters().Length == args);
+            var m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == member && !x.IsSpecialName && x.GetParameters().Length == args);
             if (m != null)
             {
                 try { m.Invoke(c, args == 0 ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) }); }

@@ -98,7 +98,7 @@ namespace UnityEngine
             if (methods.TryGetValue((type, name), out var found)) return found;
             for (var t = type; t != null && found == null; t = t.BaseType)
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args);
+                    .FirstOrDefault(m => m.Name == name && !m.IsSpecialName && m.GetParameters().Length == args);
             return methods[(type, name)] = found;
         }
 
