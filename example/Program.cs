@@ -122,7 +122,7 @@ public static class Host
             var toggle = g.GetComponent<Toggle>();
             if (toggle != null) parts.Add("isOn " + toggle.isOn);
             if (g.GetComponent<Collider2D>() != null) parts.Add("(touch)");
-            if (parts.Count > 0) Console.WriteLine("  " + name + " " + string.Join(" ", parts));
+            Console.WriteLine(("  " + name + " " + string.Join(" ", parts)).TrimEnd());
         }
     }
 }

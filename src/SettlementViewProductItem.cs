@@ -29,7 +29,8 @@ public class SettlementViewProductItem : MonoBehaviour {
         items.Remove(this);
     }
 
-    void Start()
+    // Every frame, so a skin bought in the shop opened over this screen shows as owned on return.
+    void Update()
     {
         Refresh();
     }

@@ -23,7 +23,7 @@ public class RoundOverTests : GameTest
         Assert.Equal(9, ground.HP);
         Assert.False(PlayerPrefs.HasKey("GameData.GameProgress"));
         Assert.True(Over.reviveGO.activeSelf);
-        Assert.False(Over.buttonsGO.activeSelf);
+        Assert.False(Over.buttonsGO.activeSelf || Over.unlockAllGO.activeSelf || Over.adRewardGO2.activeSelf);
     }
 
     [Fact]
@@ -84,7 +84,9 @@ public class RoundOverTests : GameTest
     public void ShareAnswerPaysTheBonusOnceAndAnUsedKeyRunsNothing()
     {
         RoundOver();
-        Do("wait 5.5", "click GameSettlementView2.Share");
+        Do("wait 5.5");
+        Assert.False(Over.adRewardGO2.activeSelf);
+        Do("click GameSettlementView2.Share");
         string first = ShareKey();
         Do($"send TJSDK TJShareSDK_OnShareResult {first}|onComplete");
         Assert.Equal(5, GameData.Coin);

@@ -103,12 +103,13 @@ public class RuleTests : GameTest
     [Fact]
     public void OverlayClosesToTheViewUnderItAndReturnRootToTheMenu()
     {
-        RoundOver();
+        RoundOver(() => GameData.Coin = 400);
         var over = Current;
-        Do("click AddCoinButton.OnClick", "wait 1");
+        Do("wait 5.5", "click AddCoinButton.OnClick", "wait 1");
         Assert.IsType<ShopView>(Current);
-        Do("click ShopView.ReturnLastView", "wait 1");
+        Do("click ball17.Buy", "click ShopView.ReturnLastView", "wait 1");
         Assert.Same(over, Current);
+        Assert.True(GameObject.Find("page0").GetComponent<SettlementViewProductItem>().ownedGO.activeSelf);
         Do("click GameSettlementView2.MainMenu", "wait 1");
         Assert.IsType<MainMenuView>(Current);
         Assert.True(View<GameView2>.Current == null && over == null);
