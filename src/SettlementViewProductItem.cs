@@ -29,6 +29,12 @@ public class SettlementViewProductItem : MonoBehaviour {
         items.Remove(this);
     }
 
+    void Start()
+    {
+        // Same sprite as the shop's entry, e.g. bit 17 loads "Ballz/skin/18".
+        iconImage.overrideSprite = SpriteManager.Load("Ballz/skin/" + (bit + 1));
+    }
+
     // Every frame, so a skin bought in the shop opened over this screen shows as owned on return.
     void Update()
     {
@@ -45,8 +51,6 @@ public class SettlementViewProductItem : MonoBehaviour {
 
     void Refresh()
     {
-        // Same sprite as the shop's entry, e.g. bit 17 loads "Ballz/skin/18".
-        iconImage.overrideSprite = SpriteManager.Load("Ballz/skin/" + (bit + 1));
         bool owned = (GameData.ThemeList & (1 << bit)) > 0;
         buyGO.SetActive(!owned);
         ownedGO.SetActive(owned);
