@@ -33,6 +33,10 @@ public class GameSettlementView : View<GameSettlementView>
         {
             t1.Kill();
         }
+        if (shareSequence != null)
+        {
+            shareSequence.Kill();
+        }
     }
 
     // Use this for initialization
@@ -115,8 +119,8 @@ public class GameSettlementView : View<GameSettlementView>
 
     public void Revive()
     {
-        // Stops the countdown so the offer cannot expire during the ad. If no ad is available,
-        // only the message appears and both panels stay hidden.
+        // Stops the countdown so the offer cannot expire during the ad. A skipped or missing ad
+        // uses up the revive, so Refresh shows the buttons.
         this.enabled = false;
 
         reviveGO.SetActive(false);
@@ -129,7 +133,18 @@ public class GameSettlementView : View<GameSettlementView>
             TJSDK.GAEvent("FKMS_FHCG");
         });
 
-        callBackInfo.Add(CallBackManager.ADResult.没有广告, () => { TJSDK.ShowMessage("No ADS!"); });
+        callBackInfo.Add(CallBackManager.ADResult.不发奖励, () =>
+        {
+            GameControl.Instance.revived = true;
+            Refresh();
+        });
+
+        callBackInfo.Add(CallBackManager.ADResult.没有广告, () =>
+        {
+            GameControl.Instance.revived = true;
+            Refresh();
+            TJSDK.ShowMessage("No ADS!");
+        });
 
         TJSDK.ShowIncentivized(callBackInfo, "game_continue");
         TJSDK.GAEvent("FKMS_FHDJ");

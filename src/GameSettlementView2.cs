@@ -46,6 +46,9 @@ public class GameSettlementView2 : View<GameSettlementView2> {
         if (null != t1) {
             t1.Kill();
         }
+        if (null != shareSequence) {
+            shareSequence.Kill();
+        }
 	}
 	void Start () {
 		base.Start ();
@@ -240,7 +243,7 @@ public class GameSettlementView2 : View<GameSettlementView2> {
         shopButtonGO.transform.DOKill();
         shopButtonGO.transform.localScale = Vector3.one;
         shopButtonGO.transform.DOPunchScale(Vector3.one * 0.3f, 0.6f, 10, 1f).OnComplete(() => {
-            coinText.transform.localScale = Vector3.one;
+            shopButtonGO.transform.localScale = Vector3.one;
         });
     }
 
@@ -396,16 +399,20 @@ public class GameSettlementView2 : View<GameSettlementView2> {
                 TJSDK.GAEvent("PTMS_FHCG");
             });
             // A skipped ad or a missing ad uses up the continue and moves the screen to its
-            // post-continue layout.
+            // post-continue layout, running again and showing the game-over ad.
             cbi.Add(CallBackManager.ADResult.不发奖励, () =>
             {
+                enabled = true;
                 GameControl2.Instance.revived = true;
                 Refresh();
+                NormetiaAbtConfig<InsertAbt>.Get("game_over").CheckAndShow();
             });
             cbi.Add(CallBackManager.ADResult.没有广告, () =>
             {
+                enabled = true;
                 GameControl2.Instance.revived = true;
                 Refresh();
+                NormetiaAbtConfig<InsertAbt>.Get("game_over").CheckAndShow();
                 TJSDK.ShowMessage("No ADS!");
             });
             TJSDK.ShowIncentivized(cbi, "game_continue");

@@ -169,12 +169,12 @@ public class TJNormetiaAnalysis : MonoBehaviour
     {
         if (dic != null)
         {
-            string _dic = null;
+            string _dic = string.Empty;
             foreach (var a in dic)
             {
                 _dic += "`" + a.Key + ":" + a.Value;
             }
-            Log(key, _dic.Substring(1));
+            Log(key, _dic.Length > 0 ? _dic.Substring(1) : _dic);
         }
     }
 

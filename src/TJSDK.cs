@@ -66,9 +66,9 @@ public class TJSDK : MonoBehaviour
 		{
 			WWW www = new WWW("https://console.example/redsystem/api/check?appId=YOUR_APP_ID&locationInfo=1");
 			yield return www;
-			if(string.IsNullOrEmpty(www.error))
+			Dictionary<string, object> data = string.IsNullOrEmpty(www.error) ? Json.Deserialize(www.text) as Dictionary<string, object> : null;
+			if(data != null && data.ContainsKey("shareurl"))
 			{
-				Dictionary<string, object> data = Json.Deserialize(www.text) as Dictionary<string, object>;
 				string url = data["shareurl"].ToString();
 				System.Uri uri;
 				if(System.Uri.TryCreate(url, System.UriKind.Absolute, out uri)

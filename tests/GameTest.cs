@@ -44,6 +44,7 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(7);
         TJGooglePurchase.AnswerPaid = false;
+        TJAvidly.RewardAnswer = CallBackManager.ADResult.发放奖励;
         GameControl2.Score = 0;
         GameControl.Score = 0;
         GameControl.AdBallType = Ball.BallType.Normal;

@@ -34,6 +34,20 @@ public class Mode2Tests : GameTest
         Assert.True(GameControl.Instance.revived);
     }
 
+    [Theory]
+    [InlineData(CallBackManager.ADResult.不发奖励)]
+    [InlineData(CallBackManager.ADResult.没有广告)]
+    public void ReviveWithoutTheAdShowsTheButtons(CallBackManager.ADResult answer)
+    {
+        Do("click MainMenuView.Mode2", "wait 1");
+        View<GameReliveView>.GetInstance();
+        Do("click GameReliveView.No");
+        TJAvidly.RewardAnswer = answer;
+        Do("click GameSettlementView.Revive");
+        Assert.True(GameControl.Instance.revived);
+        Assert.True(View<GameSettlementView>.Current.buttonsGO.activeSelf);
+    }
+
     [Fact]
     public void PauseViewFreezesAndContinues()
     {

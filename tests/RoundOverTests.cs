@@ -40,6 +40,21 @@ public class RoundOverTests : GameTest
         Assert.Equal(row + 1, GC.passRow);
     }
 
+    [Theory]
+    [InlineData(CallBackManager.ADResult.不发奖励)]
+    [InlineData(CallBackManager.ADResult.没有广告)]
+    public void ReviveWithoutTheAdShowsTheButtonsAndKeepsRunning(CallBackManager.ADResult answer)
+    {
+        RoundOver();
+        TJAvidly.RewardAnswer = answer;
+        Do("click GameSettlementView2.Revive");
+        Assert.True(GC.revived && Over.buttonsGO.activeSelf);
+        Assert.Contains("ShowInterstitial place=game_over", Printed);
+        GameData.Coin = 50;
+        Do("wait 0.1");
+        Assert.Equal("50/380", Over.coinText.text);
+    }
+
     [Fact]
     public void CountdownRunsOutToTheButtons()
     {
