@@ -140,21 +140,21 @@ public class GameControl2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 		{
 			return false;
 		}
-		Vector3 vv = Vector3.up;
+		Vector3 aim = Vector3.up;
 		// Aim is always upward: dragging below the launch point flips the vector, dragging above
 		// uses it directly. On the same y it stays Vector3.up.
 		if (shotPosition.y > currentPosition.y) {
-			vv = shotPosition - currentPosition;
+			aim = shotPosition - currentPosition;
 		} else if (shotPosition.y < currentPosition.y) {
-			vv = currentPosition - shotPosition;
+			aim = currentPosition - shotPosition;
 		}
 		// Rejects near-horizontal aims (85 degrees or more from up) and drags shorter than 30
 		// units. The shot speed is always 9 whatever the drag length.
-		if (Vector3.Angle (Vector3.up, vv) < 85 && vv.magnitude > 30) {
-			shotPower = vv.normalized * 9f;
+		if (Vector3.Angle (Vector3.up, aim) < 85 && aim.magnitude > 30) {
+			shotPower = aim.normalized * 9f;
 			shotPointer.gameObject.SetActive (true);
 			shotPointer.transform.localPosition = shotPosition;
-			shotPointer.transform.localRotation = Quaternion.Euler (0, 0, Mathf.Atan2 (vv.y, vv.x) * Mathf.Rad2Deg - 90);
+			shotPointer.transform.localRotation = Quaternion.Euler (0, 0, Mathf.Atan2 (aim.y, aim.x) * Mathf.Rad2Deg - 90);
 			// shotPower is normalised to 9, so this always passes (9-6)/3 = 1.
 			shotPointer.Set ((shotPower.magnitude - 6) / 3);
 			ShowBallNum ();
@@ -439,25 +439,25 @@ public class GameControl2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 	}
 	void ManageDifficulty ()
 	{
-		int rem = 0;
+		int removeCount = 0;
 		// Removes 4-6 items with 60% odds, otherwise 1-5. Each attempt retries once on an empty
 		// slot, so fewer may actually go.
 		if (Random.Range (0, 10) >= 4) {
-			rem = Random.Range (4, 7);
+			removeCount = Random.Range (4, 7);
 		} else {
-			rem = Random.Range (1, 6);
+			removeCount = Random.Range (1, 6);
 		}
-		for (int j = 0; j < rem; j++) {
-			int median = Random.Range (0, tempRowItems.Length);
-			if (tempRowItems [median] != null) {
-				tempRowItems [median].Remove ();
-				tempRowItems [median] = null;
+		for (int j = 0; j < removeCount; j++) {
+			int index = Random.Range (0, tempRowItems.Length);
+			if (tempRowItems [index] != null) {
+				tempRowItems [index].Remove ();
+				tempRowItems [index] = null;
 			} else {
-				median = Random.Range (0, tempRowItems.Length);
-				if (tempRowItems [median] != null) {
-					tempRowItems [median].Remove ();
+				index = Random.Range (0, tempRowItems.Length);
+				if (tempRowItems [index] != null) {
+					tempRowItems [index].Remove ();
 
-					tempRowItems [median] = null;
+					tempRowItems [index] = null;
 				}
 			}
 		}
@@ -495,7 +495,7 @@ public class GameControl2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 		}
 		archiveFlag = PrefabManager.New("ArchiveFlag").GetComponent<ArchiveFlag>();
 		archiveFlag.transform.SetParent(boxContent,false);
-		archiveFlag.transform.localPosition = Vector3.up *100 * (4+y);
+		archiveFlag.transform.localPosition = Vector3.up * SpacingY * (4+y);
 		archiveFlag.Y = y;
 	}
     public void AddLineBox()
@@ -562,7 +562,7 @@ public class GameControl2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 		berserker = false;
 		if(passRow >= 30)
 		{
-			UnlockRocketTip.ShowTip(new Vector3(0, (100*(4+passRow) + 50), 0));
+			UnlockRocketTip.ShowTip(new Vector3(0, (SpacingY*(4+passRow) + 50), 0));
 			if(passRow >= 31)
 			{
 				UnlockRocketTip.HideTip();
@@ -573,7 +573,7 @@ public class GameControl2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 	{
 		Prop p = Prop.Create(pt);
 		p.transform.SetParent(propContent, false);
-		p.transform.localPosition = Vector3.up *100 * (4+passRow) + Vector3.right * 100 * (3 - pos);
+		p.transform.localPosition = Vector3.up * SpacingY * (4+passRow) + Vector3.right * SpacingX * (3 - pos);
 		p.X = pos;
 		p.Y = passRow;
 		return p;
@@ -582,7 +582,7 @@ public class GameControl2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 	{
 		Box2 box = PrefabManager.New("Box2").GetComponent<Box2>();
 		box.transform.SetParent(boxContent, false);
-		box.transform.localPosition = Vector3.up *100 * (4+passRow) + Vector3.right * 100 * (3 - pos);
+		box.transform.localPosition = Vector3.up * SpacingY * (4+passRow) + Vector3.right * SpacingX * (3 - pos);
 		box.Y = passRow;
 		box.X = pos;
 		box.SetHP(hp);
@@ -682,16 +682,16 @@ public class GameControl2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 		if(Mathf.Abs(ball.rb2D.velocity.y)<0.6f)
 		{
 			int row1 = Pos2Row(ball.transform.localPosition);
-			int row = (int)(passRow + row1);
+			int row = passRow + row1;
 			int pos = ball.rb2D.velocity.x>0?6:0;
 			// Skips rows near the bottom and cells that already hold a prop.
-			if(row1 > -8 && !(Prop)props.Find(item=>item.X == pos && item.Y == row))
+			if(row1 > -8 && !props.Find(item=>item.X == pos && item.Y == row))
 			{
 				Prop p = Prop.Create(Prop.PropType.Scatter);
 				p.transform.SetParent(propContent, false);
-				p.transform.localPosition = Vector3.up *100 * (4+row) + Vector3.right * 100 * (3 - pos);
+				p.transform.localPosition = Vector3.up * SpacingY * (4+row) + Vector3.right * SpacingX * (3 - pos);
 				p.X = pos;
-				p.Y = (int)row;
+				p.Y = row;
 			}
 		}
 	}
@@ -699,7 +699,7 @@ public class GameControl2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 	{
 		Prop p = Prop.Create(pt);
 		p.transform.SetParent(propContent, false);
-		p.transform.localPosition = Vector3.up *100 * (4+y) + Vector3.right * 100 * (3 - x);
+		p.transform.localPosition = Vector3.up * SpacingY * (4+y) + Vector3.right * SpacingX * (3 - x);
 		p.X = x;
 		p.Y = y;
 		return p;
