@@ -19,7 +19,7 @@ public class GameSettlementView : View<GameSettlementView>
     public CanvasGroup tapInfo;
     public Image timeImage;
 
-    private Tweener t1;
+    private Tweener scoreTween;
     private AudioSource timerAS;
     private float waitReviveTime = 5;
     private Sequence shareSequence;
@@ -29,9 +29,9 @@ public class GameSettlementView : View<GameSettlementView>
     /// </summary>
     private void OnDestroy()
     {
-        if (t1 != null)
+        if (scoreTween != null)
         {
-            t1.Kill();
+            scoreTween.Kill();
         }
         if (shareSequence != null)
         {
@@ -50,10 +50,10 @@ public class GameSettlementView : View<GameSettlementView>
             GameData.MaxScore = GameControl.Score;
         }
 
-        int num = 0;
+        int shownScore = 0;
         // Counts the shown score up from 0 over 1.2 s, e.g. a score of 60 ticks 0 to 60.
-        t1 = DOTween.To(() => { return num; }, (x) => num = x, GameControl.Score, 1.2f)
-            .OnUpdate(() => { scoreText.text = string.Empty + num; });
+        scoreTween = DOTween.To(() => { return shownScore; }, (x) => shownScore = x, GameControl.Score, 1.2f)
+            .OnUpdate(() => { scoreText.text = string.Empty + shownScore; });
 
         // The countdown sound plays at volume 1 and bypasses SoundManager's settings.
         timerAS = gameObject.AddComponent<AudioSource>();

@@ -39,12 +39,12 @@ public class GameSettlementView2 : View<GameSettlementView2> {
 
     private AudioSource timerAS;
 
-    private Tweener t1;
+    private Tweener scoreTween;
 
     private Sequence shareSequence;
 	void OnDestroy(){
-        if (null != t1) {
-            t1.Kill();
+        if (null != scoreTween) {
+            scoreTween.Kill();
         }
         if (null != shareSequence) {
             shareSequence.Kill();
@@ -58,14 +58,14 @@ public class GameSettlementView2 : View<GameSettlementView2> {
         {
             GameData.MaxScore = GameControl2.Score;
         }
-        int ss = 0;
+        int shownScore = 0;
         // Counts an int from 0 up to the round score over 1.2 s. The tween only changes the local,
-        // so OnUpdate writes it to the label. OnDestroy kills t1 so this callback never touches a
-        // destroyed Text.
-        t1 = DOTween.To(() => {
-            return ss;
-        }, x => { ss = x; }, GameControl2.Score, 1.2f).OnUpdate(() => {
-            currentScore.text = ""+ ss;
+        // so OnUpdate writes it to the label. OnDestroy kills scoreTween so this callback never
+        // touches a destroyed Text.
+        scoreTween = DOTween.To(() => {
+            return shownScore;
+        }, x => { shownScore = x; }, GameControl2.Score, 1.2f).OnUpdate(() => {
+            currentScore.text = ""+ shownScore;
         });
         // The guard keeps the clamp's upper bound at least 30: with MaxScore 38, (int)(38 * 0.8f)
         // is 30.
