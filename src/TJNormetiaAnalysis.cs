@@ -169,12 +169,12 @@ public class TJNormetiaAnalysis : MonoBehaviour
     {
         if (dic != null)
         {
-            string _dic = string.Empty;
-            foreach (var a in dic)
+            string pairs = string.Empty;
+            foreach (var pair in dic)
             {
-                _dic += "`" + a.Key + ":" + a.Value;
+                pairs += "`" + pair.Key + ":" + pair.Value;
             }
-            Log(key, _dic.Length > 0 ? _dic.Substring(1) : _dic);
+            Log(key, pairs.Length > 0 ? pairs.Substring(1) : pairs);
         }
     }
 
