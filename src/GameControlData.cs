@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-using LockCondObejct = System.Tuple<char, int>;
 using DG.Tweening;
 
 [System.Serializable]
