@@ -33,32 +33,32 @@ public class TJAppPurchase : MonoBehaviour
 
 	public void TJAppPurchase_OnPayResult(string param)
 	{
-		string[] result = param.Split('|');
-		switch(result[0])
+		string[] param1 = param.Split('|');
+		switch(param1[0])
 		{
 		case "Purchase":
-			switch(result[1])
+			switch(param1[1])
 			{
 			case "Purchased":
-				Debug.Log("Purchase Purchased = " + result[2]);
-				if(payQueue.ContainsKey(result[2]) && payQueue[result[2]].Count > 0)
+				Debug.Log("Purchase Purchased = " + param1[2]);
+				if(payQueue.ContainsKey(param1[2]) && payQueue[param1[2]].Count > 0)
 				{
-					payQueue[result[2]].Dequeue().Run(CallBackManager.PayResult.成功.ToString());
+					payQueue[param1[2]].Dequeue().Run(CallBackManager.PayResult.成功.ToString());
 				}
 				break;
 			case "Failed":
-				Debug.Log("Purchase Failed = " + result[2]);
-				if(payQueue.ContainsKey(result[2]) && payQueue[result[2]].Count > 0)
+				Debug.Log("Purchase Failed = " + param1[2]);
+				if(payQueue.ContainsKey(param1[2]) && payQueue[param1[2]].Count > 0)
 				{
-					payQueue[result[2]].Dequeue().Run(CallBackManager.PayResult.失败.ToString());
+					payQueue[param1[2]].Dequeue().Run(CallBackManager.PayResult.失败.ToString());
 				}
 				break;
 			case "Restored":
-				Debug.Log("Purchase Restored = " + result[2]);
-				RestoreCBI.Run(result[2]);
+				Debug.Log("Purchase Restored = " + param1[2]);
+				RestoreCBI.Run(param1[2]);
 				break;
 			case "Error":
-				Debug.Log("Purchase Error = " + result[2]);
+				Debug.Log("Purchase Error = " + param1[2]);
 				if(payQueue.ContainsKey(PID) && payQueue[PID].Count > 0)
 				{
 					payQueue[PID].Dequeue().Run(CallBackManager.PayResult.错误.ToString());
@@ -67,7 +67,7 @@ public class TJAppPurchase : MonoBehaviour
 			}
 			break;
 		case "Restore":
-			switch(result[1])
+			switch(param1[1])
 			{
 			case "Completed":
 				Debug.Log("Restore Completed");
